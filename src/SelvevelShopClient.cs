@@ -142,9 +142,7 @@ namespace Selvevel.Food.Shop.Client
                 throw new ArgumentNullException(nameof(query));
             }
 
-            // EscapeUriString leaves "&", "=" and "#" as they are, so such characters in the query
-            // can split it into extra parameters.
-            return MakeGetRequestAsync<IEnumerable<ShopItem>>(new Uri($"catalog/search?q={Uri.EscapeUriString(query)}", UriKind.Relative), cancellationToken);
+            return MakeGetRequestAsync<IEnumerable<ShopItem>>(new Uri($"catalog/search?q={Uri.EscapeDataString(query)}", UriKind.Relative), cancellationToken);
         }
 
         #endregion
@@ -192,7 +190,7 @@ namespace Selvevel.Food.Shop.Client
             {
                 throw new ArgumentNullException(nameof(token));
             }
-            await MakeGetRequestAsync<EmptyResult>(new Uri($"identity/associate?token={Uri.EscapeUriString(token)}", UriKind.Relative), cancellationToken);
+            await MakeGetRequestAsync<EmptyResult>(new Uri($"identity/associate?token={Uri.EscapeDataString(token)}", UriKind.Relative), cancellationToken);
         }
 
         public Task<ShopUserInfo> GetUserInfoAsync(CancellationToken cancellationToken = default)
