@@ -164,7 +164,7 @@ namespace Selvevel.Food.Shop.ShopApi
                 Page(shop.PackingSlips.OrderByDescending(s => s.Date).Select(s => Slip(s, expandOrderLines)), page, take));
             api.MapGet("packingslips/{id}", (int id) => Found(shop.PackingSlips.Find(s => s.Id == id) is ShopPackingSlip slip ? Slip(slip, true) : null));
             api.MapGet("packingslips/{id}/pdf", (int id) => shop.PackingSlips.Find(s => s.Id == id) is ShopPackingSlip slip
-                ? Pdf($"Packing slip {slip.PackingSlipNumber} of {slip.Date:yyyy-MM-dd}, orders {string.Join(", ", Slip(slip, false).Orders.Select(o => o.OrderNumber))}")
+                ? Pdf($"Packing slip {slip.PackingSlipNumber} of {slip.Date:yyyy-MM-dd}, orders {string.Join(", ", Slip(slip, true).Orders.Select(o => o.OrderNumber))}")
                 : Results.NotFound());
 
             api.MapGet("prices", (int? start, int? take, PriceSource? source) =>
@@ -189,13 +189,16 @@ namespace Selvevel.Food.Shop.ShopApi
                 Date = slip.Date,
                 Id = slip.Id,
                 PackingSlipNumber = slip.PackingSlipNumber,
-                Orders = shop.Orders.Where(o => o.PackingSlipId == slip.Id).Select(o =>
-                {
-                    var copy = JsonSerializer.Deserialize<ShopOrder>(JsonSerializer.Serialize(o, json), json);
-                    copy.Lines = withLines ? copy.Lines : null;
-                    return copy;
-                }).ToList()
+                Orders = shop.Orders.Where(o => o.PackingSlipId == slip.Id).Select(o => withLines ? o : WithoutLines(o)).ToList()
             };
+
+            // A copy of the order without its lines, leaving the kept order as it is.
+            ShopOrder WithoutLines(ShopOrder order)
+            {
+                var copy = JsonSerializer.Deserialize<ShopOrder>(JsonSerializer.Serialize(order, json), json);
+                copy.Lines = null;
+                return copy;
+            }
         }
 
         /// <summary>
