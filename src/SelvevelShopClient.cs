@@ -304,14 +304,13 @@ namespace Selvevel.Food.Shop.Client
         #region Packing Slips
 
         /// <summary>
-        /// Reads the body straight into bytes rather than through the JSON helpers; the response is
-        /// not disposed here.
+        /// Reads the body straight into bytes rather than through the JSON helpers.
         /// </summary>
         public async Task<byte[]> GeneratePackingSlipPdfAsync(int id, CancellationToken cancellationToken)
         {
             using (var req = new HttpRequestMessage(HttpMethod.Get, new Uri($"packingslips/{id}/pdf", UriKind.Relative)))
             {
-                var resp = await HttpClient.SendAsync(req, cancellationToken).ConfigureAwait(false);
+                using var resp = await HttpClient.SendAsync(req, cancellationToken).ConfigureAwait(false);
                 resp.EnsureSuccessStatusCode();
 
                 return await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
@@ -398,8 +397,7 @@ namespace Selvevel.Food.Shop.Client
 
         public Task<ShopPrivateFile> GetDownloadLinkAsync(string filePath, CancellationToken cancellationToken = default)
         {
-            // The path is appended without escaping.
-            return MakeGetRequestAsync<ShopPrivateFile>(new Uri("webshop/files?file=" + filePath, UriKind.Relative), cancellationToken);
+            return MakeGetRequestAsync<ShopPrivateFile>(new Uri("webshop/files?file=" + Uri.EscapeDataString(filePath), UriKind.Relative), cancellationToken);
         }
 
         public Task<IEnumerable<ShopAttributeRecord>> GetSettingsAsync(CancellationToken cancellationToken = default)
@@ -428,6 +426,7 @@ namespace Selvevel.Food.Shop.Client
             }
 
             var response = await HttpClient.SendAsync(request, cancellationToken).ConfigureAwait(false);
+            using var responseToDispose = typeof(TResult) == typeof(HttpResponseMessage) ? null : response;
             response.EnsureSuccessStatusCode();
 
             // EmptyResult callers skip the body entirely, so an empty or non-JSON reply body never

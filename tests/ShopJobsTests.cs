@@ -29,6 +29,7 @@ namespace Selvevel.Food.Shop.Client.Tests
             var found = (await client.SearchItemsAsync("BUN")).Single();
             Assert.Equal("B-201", found.ItemNumber);
             Assert.Equal(Allergens.Gluten | Allergens.Sesame, found.ItemAllergens);
+            Assert.Equal(302, (await client.SearchItemsAsync("fresh & creamy")).Single().Id);
         }
 
         [Fact]
@@ -119,6 +120,7 @@ namespace Selvevel.Food.Shop.Client.Tests
             Assert.Equal("home-banner", (await client.GetContentAsync()).First().Name);
             Assert.Equal(new[] { "Delivery", "Pick-up" }, (await client.GetDeliveryMethodsAsync()).Select(d => d.Name));
             Assert.StartsWith("/downloads/docs/price-list.pdf", (await client.GetDownloadLinkAsync("docs/price-list.pdf")).Target);
+            Assert.StartsWith("/downloads/docs/terms.pdf", (await client.GetDownloadLinkAsync("docs/terms & conditions.pdf")).Target);
             Assert.Equal("EUR", (await client.GetSettingsAsync()).Single(s => s.Key == "Currency").Value);
             await client.SendContactAsync(new ShopContact { Email = "a@b.test", Name = "Ann", Message = "Hello" });
         }
