@@ -23,7 +23,7 @@ namespace Selvevel.Food.Shop.Client
 
             // ItemGroupId, ItemGroupName, ItemGroupPath, PriceSource and SelectedOptions are not
             // copied and keep their defaults; ItemNumber stays null when the line carries no Item.
-            var shopcart = new ShopCart
+            return new ShopCart
             {
                 Deadline = line.Deadline,
                 DeliveryDate = line.DeliveryDate,
@@ -38,8 +38,6 @@ namespace Selvevel.Food.Shop.Client
                 UnitWeight = line.UnitWeight,
                 Vat = line.Vat
             };
-
-            return shopcart;
         }
     }
 }

@@ -19,13 +19,11 @@ namespace Selvevel.Food.Shop.Client
             if (list is null) throw new ArgumentNullException(nameof(list));
 
             // Only Id and Name are copied; the list's items are not part of this object.
-            var retval = new ShopFavorites
+            return new ShopFavorites
             {
                 Id = list.Id,
                 Name = list.Name
             };
-
-            return retval;
         }
     }
 
