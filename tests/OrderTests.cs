@@ -11,9 +11,9 @@ using Xunit;
 namespace Selvevel.Food.Shop.Client.Tests
 {
     /// <summary>
-    /// The cart, order, payment, invoice and packing slip jobs against the stand-in server.
+    /// The cart, order, payment, invoice and packing slip calls against the stand-in server.
     /// </summary>
-    public class OrderJobsTests
+    public class OrderTests
     {
         private static readonly DateTime Soon = DateTime.Today.AddDays(3);
 

@@ -8,9 +8,9 @@ using Xunit;
 namespace Selvevel.Food.Shop.Client.Tests
 {
     /// <summary>
-    /// The catalog, customer, identity, menu, price and web-shop jobs against the stand-in server.
+    /// The catalog, customer, identity, menu, price and web-shop content calls against the stand-in server.
     /// </summary>
-    public class ShopJobsTests
+    public class ShopTests
     {
         [Fact]
         public async Task Catalog()
